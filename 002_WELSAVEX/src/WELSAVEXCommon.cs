@@ -1,0 +1,12 @@
+namespace WELSAVEX
+{  
+	/// <summary>
+	/// Has no members.
+	/// </summary>
+	public class WELSAVEXCommon 
+	{ 
+		public WELSAVEXCommon()
+		{
+		}
+	} 
+} // namespace

@@ -1,0 +1,59 @@
+using System.Runtime.CompilerServices;
+using System.Security;
+using Microsoft.Win32;
+
+namespace WELSAVEX
+{   
+	/// <summary>
+	/// Serves for both MSG and INDEX entries. Content is the text that is shown.
+	/// </summary>
+	public class WELSAVEXNewsMessage{
+		string id = "";
+		string content = "";
+		public WELSAVEXNewsMessage() {
+		}
+		public string Id{
+			get{
+				return id;
+			}
+			set {
+				id = value;
+			}
+		}
+		public string Content{
+			get{
+				return content;
+			}
+			set {
+				content = value;
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Same shape as the news message. The message box stores INDEX entries as news messages, not
+	/// as this type.
+	/// </summary>
+	public class WELSAVEXMajorIndexMessage{
+		string id = "";
+		string content = "";
+		public WELSAVEXMajorIndexMessage() {
+		}
+		public string Id{
+			get{
+				return id;
+			}
+			set {
+				id = value;
+			}
+		}
+		public string Content{
+			get{
+				return content;
+			}
+			set {
+				content = value;
+			}
+		}
+	}
+} // namespace
