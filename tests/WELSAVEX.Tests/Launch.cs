@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using WELSAVEX;
+
+/// <summary>
+/// Runs the program's forms in the test host as if the launcher were started from its own folder:
+/// a fresh copy of the launcher's output folder becomes the working directory, and the process's
+/// first argument names the launcher there, which is where Mono's Application.StartupPath looks.
+/// </summary>
+static class Launch
+{
+	[DllImport("__Internal")]
+	static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+	public static string Folder(params string[] config)
+	{
+		string built = AppDomain.CurrentDomain.BaseDirectory.Replace("tests/WELSAVEX.Tests", "001_WELSAVEX");
+		string dir = Path.Combine(Path.GetTempPath(), "welsavex-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Updates"));
+		foreach (string f in Directory.GetFiles(built))
+			File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+		Environment.CurrentDirectory = dir;
+		mono_runtime_set_main_args(1, new[] { Path.Combine(dir, "WELSAVEXLauncher.exe") });
+		for (int i = 0; i + 1 < config.Length; i += 2)
+			SetConfig(config[i], config[i + 1]);
+		return dir;
+	}
+
+	public static void SetConfig(string name, string value)
+	{
+		var doc = new XmlDocument();
+		doc.Load("WELSAVEXConfig.xml");
+		doc.GetElementsByTagName(name)[0].InnerText = value;
+		doc.Save("WELSAVEXConfig.xml");
+	}
+
+	public static string Config(string name)
+	{
+		var doc = new XmlDocument();
+		doc.Load("WELSAVEXConfig.xml");
+		return doc.GetElementsByTagName(name)[0].InnerText;
+	}
+
+	public static T Get<T>(object form, string field)
+	{
+		return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+	}
+
+	public static string Registry(string name)
+	{
+		using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\WeatherTray\\"))
+			return "" + key.GetValue(name);
+	}
+
+	public static WELSAVEXConnectForm WeatherWindow(LauncherForm launcher)
+	{
+		return Get<WELSAVEXConnectForm>(launcher, "welsavexForm");
+	}
+
+	/// <summary>Runs the steps inside a message loop, as the program runs its forms.</summary>
+	public static void Run(Action steps)
+	{
+		Exception failure = null;
+		var start = new System.Windows.Forms.Timer { Interval = 1 };
+		start.Tick += (s, e) =>
+		{
+			start.Dispose();
+			try { steps(); } catch (Exception ex) { failure = ex; }
+			Application.ExitThread();
+		};
+		ThreadExceptionEventHandler thrown = (s, e) => failure = failure ?? e.Exception;
+		Application.ThreadException += thrown;
+		start.Start();
+		Application.Run();
+		Application.ThreadException -= thrown;
+		if (failure != null)
+			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+	}
+
+	/// <summary>Closes the next modal message box from a timer of the message loop it runs.</summary>
+	public static void AnswerDialog(DialogResult answer)
+	{
+		var timer = new System.Windows.Forms.Timer { Interval = 300 };
+		timer.Tick += (s, e) =>
+		{
+			Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+			if (box == null) return;
+			timer.Dispose();
+			box.DialogResult = answer;
+		};
+		timer.Start();
+	}
+}
