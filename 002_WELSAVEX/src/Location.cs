@@ -8,12 +8,13 @@ namespace WELSAVEX
 	//private multilevel for location
 	public class Location{
 		/// <summary>
-		/// Countries are trimmed before they are used as keys. Each country maps to a list, which
-		/// stays empty here.
+		/// Names are trimmed before they are used as keys. Each country maps to the list of its
+		/// cities; dataHash maps "|country||city|" to the location id, its keys in order in dataIndex.
 		/// </summary>
 		Hashtable countryCityHash = new Hashtable();
 		ArrayList dataIndex = new ArrayList();
 		Hashtable dataHash = new Hashtable();
+		int nextCityIndex = 0;
 		
 		public Location(){
 		}
@@ -25,25 +26,42 @@ namespace WELSAVEX
 			if(!countryCityHash.ContainsKey(country)){
 				countryCityHash.Add(country, new ArrayList());
 			}
-
+			string key = "|" + country + "||" + city + "|";
+			if(!dataHash.ContainsKey(key)){
+				((ArrayList)countryCityHash[country]).Add(city);
+				dataIndex.Add(key);
+			}
+			dataHash[key] = locationId;
 		}
 
 		/// <summary>
-		/// Always returns an empty string.
+		/// Returns "" for a country and city never added.
 		/// </summary>
 		public string getLocationID(string pCountry, string pCity){
+			string key = "|" + pCountry.Trim() + "||" + pCity.Trim() + "|";
+			if(dataHash.ContainsKey(key)){
+				return (string)dataHash[key];
+			}
 			return "";
 		}
 
 		/// <summary>
-		/// These lookups return fixed values: an empty string and 0.
+		/// Returns the added cities one per call in the order added, back to the first after the
+		/// last; "" when there are none.
 		/// </summary>
 		public string getNextCity(){
-			return "";
+			if(dataIndex.Count == 0){
+				return "";
+			}
+			if(nextCityIndex >= dataIndex.Count){
+				nextCityIndex = 0;
+			}
+			return CollectionUtilLight.JsListToArray((string)dataIndex[nextCityIndex++])[1];
 		}
 		
 		public int getCityCount(string pCountry){
-			return 0;	
+			ArrayList cities = (ArrayList)countryCityHash[pCountry.Trim()];
+			return cities == null ? 0 : cities.Count;
 		}
 	}    
 }

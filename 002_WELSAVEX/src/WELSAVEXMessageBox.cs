@@ -206,9 +206,9 @@ namespace WELSAVEX
 		
 		public string GetMessageListing(){
 			string rtnStr = "";
-			foreach(DictionaryEntry de in newsHashCache){
-				WELSAVEXMessage mm = (WELSAVEXMessage)de.Value;
-				rtnStr += mm.ToString();
+			for (int i = 0; i < newsIndexCache.Count; i++){
+				WELSAVEXNewsMessage mm = GetNewsMessage("" + newsIndexCache[i]);
+				rtnStr += "Name: " + mm.Id + " Content:" + mm.Content + "\n\r";
 			}
 			
 			return rtnStr;

@@ -16,9 +16,19 @@ namespace WELSAVEX
 		}
 
 		/// <summary>
-		/// Returns null for every input; the frame is built by GetCharArrayFromMessage instead.
+		/// Returns the slot value of pStr, written in decimal, hexadecimal or binary digits as pType
+		/// names; null for any other type.
 		/// </summary>
 		public char[] toPCFormat(string pType, string pStr){//pType:"DEC8", "BIN8", "HEX8", "BIN5"
+			switch(pType){
+				case "DEC8":
+					return new char[]{byteToChar(getNumberPattern(pStr, 8))};
+				case "HEX8":
+					return new char[]{byteToChar(getNumberPattern("" + Convert.ToInt32(pStr, 16), 8))};
+				case "BIN8":
+				case "BIN5":
+					return new char[]{byteToChar(pStr)};
+			}
 			return null;
 		}
 		
@@ -156,6 +166,7 @@ namespace WELSAVEX
 				if (nm == null) {
 					break;
 				}
+				newsCount--;
 
 				string c = nm.Content;
 				// Over-long news is cut to 457 characters plus "...", which is exactly 460.
