@@ -1,7 +1,11 @@
 #!/usr/bin/env bash
-# Builds the program and starts the launcher from its own folder (needs a display: the desktop's, or Xvfb).
+# Builds the program, starts the weather server stand-in, then the launcher from its own folder
+# (needs a display: the desktop's, or Xvfb). The server stops when the launcher ends.
 set -e
 cd "$(dirname "$0")"
 dotnet build WELSAVEX.slnx -v q -nologo
+mkdir -p stubs/WeatherServer/files
+mono stubs/WeatherServer/bin/Debug/net48/WeatherServer.exe 8123 stubs/WeatherServer/files &
+trap 'kill $!' EXIT
 cd 001_WELSAVEX/bin/Debug/net48
 MONO_IOMAP=all mono WELSAVEXLauncher.exe

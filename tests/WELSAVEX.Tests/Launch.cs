@@ -52,6 +52,12 @@ static class Launch
 		return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 	}
 
+	public static void Click(object form, string button)
+	{
+		typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+			.Invoke(Get<Control>(form, button), new object[] { EventArgs.Empty });
+	}
+
 	public static string Registry(string name)
 	{
 		using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\WeatherTray\\"))
@@ -63,22 +69,25 @@ static class Launch
 		return Get<WELSAVEXConnectForm>(launcher, "welsavexForm");
 	}
 
-	/// <summary>Runs the steps inside a message loop, as the program runs its forms.</summary>
+	/// <summary>
+	/// Runs the steps, failing on an exception that a form's event handler raised. Application.Exit
+	/// leaves a quit message behind, which would end the next modal dialog at once: it is drained here.
+	/// </summary>
 	public static void Run(Action steps)
 	{
 		Exception failure = null;
-		var start = new System.Windows.Forms.Timer { Interval = 1 };
-		start.Tick += (s, e) =>
-		{
-			start.Dispose();
-			try { steps(); } catch (Exception ex) { failure = ex; }
-			Application.ExitThread();
-		};
 		ThreadExceptionEventHandler thrown = (s, e) => failure = failure ?? e.Exception;
 		Application.ThreadException += thrown;
-		start.Start();
-		Application.Run();
-		Application.ThreadException -= thrown;
+		try
+		{
+			steps();
+		}
+		finally
+		{
+			Application.ThreadException -= thrown;
+			Thread.Sleep(200);
+			Application.DoEvents();
+		}
 		if (failure != null)
 			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
 	}
