@@ -2074,6 +2074,8 @@ namespace WELSAVEX
                 vdpl.AddValueDescPair("locationDesc", locationDesc);
                 vdpl.AddValueDescPair("selectedNewsId", newsId);
                 WriteConfig(vdpl);
+                connectServerTimer.Enabled = true;
+                loopMsgTimerStart(true);
             }
 
             if (radioButtonDegF.Checked)
