@@ -18,12 +18,16 @@ static class Launch
 	[DllImport("__Internal")]
 	static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
+	static string dir;
+
+	/// <summary>A new copy of the program as built (the test's output folder holds it), the last one removed.</summary>
 	public static string Folder(params string[] config)
 	{
-		string built = AppDomain.CurrentDomain.BaseDirectory.Replace("tests/WELSAVEX.Tests", "001_WELSAVEX");
-		string dir = Path.Combine(Path.GetTempPath(), "welsavex-" + Guid.NewGuid().ToString("N"));
+		if (dir != null)
+			Directory.Delete(dir, true);
+		dir = Path.Combine(Path.GetTempPath(), "welsavex-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(dir, "Updates"));
-		foreach (string f in Directory.GetFiles(built))
+		foreach (string f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
 			File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
 		Environment.CurrentDirectory = dir;
 		mono_runtime_set_main_args(1, new[] { Path.Combine(dir, "WELSAVEXLauncher.exe") });

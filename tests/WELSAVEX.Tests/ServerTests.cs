@@ -38,12 +38,13 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 	}
 
 	[Fact]
-	public void ChangeSettingsSavesChoicesAndCancelWritesNothing()
+	public void ChangeSettingsSavesChoicesStartsTheLoopAndCancelWritesNothing()
 	{
-		Launch.Folder("countryId", "IT", "locationId", "ITXX0001");
+		Launch.Folder();
 		Launch.Run(() =>
 		{
 			var launcher = new LauncherForm();
+			Launch.AnswerDialog(DialogResult.OK);
 			launcher.Show();
 			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			Launch.Click(window, "btnChangeLocation");
@@ -61,6 +62,7 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 			Launch.Click(window, "btnLocationChangeDone");
 			string[] saved = { "countryId", "countryDesc", "locationId", "locationDesc", "selectedNewsId", "degreeFormat", "timeFormat", "personalmessage" };
 			Assert.Equal(new[] { "FR", "France", "FRXX0002", "Nice", "SPORT", "f", "ampm", "Hello" }, saved.Select(Launch.Config));
+			Assert.True(Launch.Get<Timer>(window, "loopMessageTimer").Enabled);
 
 			Launch.Click(window, "btnChangeLocation");
 			countries.SelectedIndex = 0;
@@ -125,6 +127,7 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 				launcher.Show();
 				Launch.AnswerDialog(DialogResult.OK);
 				Launch.Click(launcher, "btnSoftwareUpdate");
+				launcher.ApplicationExit();
 			});
 			Assert.Equal(run == 0, File.Exists(downloaded));
 			Assert.Equal("|U7|\n", File.ReadAllText(Path.Combine(dir, "updateLog.txt")));

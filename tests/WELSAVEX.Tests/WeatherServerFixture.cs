@@ -32,5 +32,6 @@ public class WeatherServerFixture : IDisposable
 	public void Dispose()
 	{
 		server.Kill();
+		Directory.Delete(Files, true);
 	}
 }
