@@ -33,11 +33,8 @@ public class DeviceTests : IClassFixture<WeatherServerFixture>
 		string dir = Launch.Folder("countryId", "IT", "locationId", "ITXX0002", "selectedNewsId", "SPORT",
 			"degreeFormat", "f", "timeFormat", "ampm", "personalmessage", "hello");
 		string frameFile = Path.Combine(dir, "Weather.bin");
-		Launch.Run(() =>
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			// The launched device driver stays, halted, so the loop finds it and the test drives the device.
 			foreach (Process tray in Launch.Get<ArrayList>(launcher, "launchedProcesses"))
 				Process.Start("kill", "-STOP " + tray.Id).WaitForExit();
@@ -58,7 +55,6 @@ public class DeviceTests : IClassFixture<WeatherServerFixture>
 			Tick(window);
 			Assert.False(File.Exists(frameFile));
 			Assert.Same(Launch.Get<Icon>(launcher, "disconnectedIcon"), trayIcon.Icon);
-			launcher.ApplicationExit();
 		});
 	}
 

@@ -96,6 +96,18 @@ static class Launch
 			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
 	}
 
+	/// <summary>Starts the program as its Main does, runs the steps on its two windows, then exits it.</summary>
+	public static void Start(Action<LauncherForm, WELSAVEXConnectForm> steps)
+	{
+		Run(() =>
+		{
+			var launcher = new LauncherForm();
+			launcher.Show();
+			steps(launcher, WeatherWindow(launcher));
+			launcher.ApplicationExit();
+		});
+	}
+
 	/// <summary>Closes the next modal message box from a timer of the message loop it runs.</summary>
 	public static void AnswerDialog(DialogResult answer)
 	{

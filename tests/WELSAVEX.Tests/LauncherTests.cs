@@ -12,19 +12,15 @@ public class LauncherTests
 	public void StartLoadsLabelsAndOpensWeatherWindowAskingForLocation()
 	{
 		Launch.Folder();
-		Launch.Run(() =>
+		Launch.AnswerDialog(DialogResult.OK);
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			Launch.AnswerDialog(DialogResult.OK);
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			Assert.True(window.Visible);
 			Assert.Equal("Internet Weather Station", window.Text);
 			Assert.Equal("Weather Station Launcher", launcher.Text);
 			Assert.Equal("???", launcher.getTranslateLabel("NoSuchLabel"));
 			Assert.Equal("Quitter", launcher.getTranslateLabel("Exit", "FR"));
 			Assert.Equal("0", Launch.Registry("Manual_Update"));
-			launcher.ApplicationExit();
 		});
 	}
 
@@ -32,15 +28,11 @@ public class LauncherTests
 	public void TrayRestoreShowsHiddenWeatherWindow()
 	{
 		Launch.Folder("locationId", "BAXX0001", "internetAccess", "N");
-		Launch.Run(() =>
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			window.Hide();
 			Launch.Get<MenuItem>(launcher, "RestoreMI").PerformClick();
 			Assert.True(window.Visible);
-			launcher.ApplicationExit();
 		});
 	}
 
@@ -49,15 +41,12 @@ public class LauncherTests
 	{
 		string dir = Launch.Folder("locationId", "BAXX0001", "internetAccess", "N");
 		File.WriteAllText(Path.Combine(dir, "Updates", "new.txt"), "v2");
-		Launch.Run(() =>
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			launcher.Show();
 			Assert.Equal("v2", File.ReadAllText(Path.Combine(dir, "new.txt")));
 			Assert.Equal("v2", File.ReadAllText(Path.Combine(dir, "UpdateBackup", DateTime.Now.ToString("yyyyMMdd"), "new.txt")));
 			Assert.Empty(Directory.GetFiles(Path.Combine(dir, "Updates")));
 			Assert.Contains("1 file(s) updated", Launch.Get<TextBox>(launcher, "txtMessage").Text);
-			launcher.ApplicationExit();
 		});
 	}
 }

@@ -19,11 +19,8 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 	{
 		Launch.Folder("countryId", "IT", "locationId", "ITXX0002", "selectedNewsId", "WORLD", "selectedIndexList", "|Dow Jones|",
 			"serverURL", "127.0.0.1:1;127.0.0.1:8123", "connectinterval", "30");
-		Launch.Run(() =>
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			var box = Launch.Get<WELSAVEXMessageBox>(window, "msgBox");
 			box.refreshMsgToLoopMsg(true);
 			Assert.Equal(new[] { "4", "12", "^cloud^", "9" }, new[] { box.GetWeather("WEATHER0").TemperatureLow,
@@ -33,7 +30,6 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 			Assert.Contains("Content:Dow Jones: 38500", box.GetMessageListing());
 			Assert.Equal(60000, Launch.Get<Timer>(window, "connectServerTimer").Interval);
 			Assert.Equal("127.0.0.1:8123;127.0.0.1:1", Launch.Config("serverURL"));
-			launcher.ApplicationExit();
 		});
 	}
 
@@ -41,12 +37,9 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 	public void ChangeSettingsSavesChoicesStartsTheLoopAndCancelWritesNothing()
 	{
 		Launch.Folder();
-		Launch.Run(() =>
+		Launch.AnswerDialog(DialogResult.OK);
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			Launch.AnswerDialog(DialogResult.OK);
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			Launch.Click(window, "btnChangeLocation");
 			var countries = Launch.Get<ComboBox>(window, "cboSelectCountry");
 			var cities = Launch.Get<ComboBox>(window, "cboSelectLocation");
@@ -70,7 +63,6 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 			Launch.Get<TextBox>(window, "txtPerMsg").Text = "Other";
 			Launch.Click(window, "btnLocationChangeCancel");
 			Assert.Equal(new[] { "FR", "France", "FRXX0002", "Nice", "SPORT", "f", "ampm", "Hello" }, saved.Select(Launch.Config));
-			launcher.ApplicationExit();
 		});
 	}
 
@@ -78,11 +70,8 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 	public void OptionsListsIndexesAndSavesTheCheckedOnes()
 	{
 		Launch.Folder("countryId", "IT", "locationId", "ITXX0001");
-		Launch.Run(() =>
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			Launch.Click(window, "btnSelectIndex");
 			var indexes = Launch.Get<CheckedListBox>(window, "indexCheckList");
 			Assert.Equal(new[] { "Dow Jones", "FTSE 100", "Nikkei 225" }, indexes.Items.Cast<string>());
@@ -90,7 +79,6 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 			indexes.SetItemChecked(2, true);
 			Launch.Click(window, "btnSelectIndexDone");
 			Assert.Equal("|Dow Jones||Nikkei 225|", Launch.Config("selectedIndexList"));
-			launcher.ApplicationExit();
 		});
 	}
 
@@ -98,16 +86,12 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 	public void ChoosingLanguageWritesItAndRelabelsBothWindows()
 	{
 		Launch.Folder("countryId", "IT", "locationId", "ITXX0001");
-		Launch.Run(() =>
+		Launch.Start((launcher, window) =>
 		{
-			var launcher = new LauncherForm();
-			launcher.Show();
-			WELSAVEXConnectForm window = Launch.WeatherWindow(launcher);
 			Launch.Get<ComboBox>(window, "selLanguage").SelectedItem = "FR";
 			Assert.Equal("FR", Launch.Config("language"));
 			Assert.Equal("Station météo Internet", window.Text);
 			Assert.Equal("Lanceur de la station météo", launcher.Text);
-			launcher.ApplicationExit();
 		});
 	}
 
@@ -121,13 +105,10 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 		string downloaded = Path.Combine(dir, "Updates", "new.txt");
 		for (int run = 0; run < 2; run++)
 		{
-			Launch.Run(() =>
+			Launch.Start((launcher, window) =>
 			{
-				var launcher = new LauncherForm();
-				launcher.Show();
 				Launch.AnswerDialog(DialogResult.OK);
 				Launch.Click(launcher, "btnSoftwareUpdate");
-				launcher.ApplicationExit();
 			});
 			Assert.Equal(run == 0, File.Exists(downloaded));
 			Assert.Equal("|U7|\n", File.ReadAllText(Path.Combine(dir, "updateLog.txt")));
