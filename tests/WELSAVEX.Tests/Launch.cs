@@ -10,8 +10,8 @@ using WELSAVEX;
 
 /// <summary>
 /// Runs the program's forms in the test host as if the launcher were started from its own folder:
-/// a fresh copy of the launcher's output folder becomes the working directory, and the process's
-/// first argument names the launcher there, which is where Mono's Application.StartupPath looks.
+/// a fresh copy of the program as built becomes the working directory, and the process's first
+/// argument names the launcher there, which is where Mono's Application.StartupPath looks.
 /// </summary>
 static class Launch
 {
