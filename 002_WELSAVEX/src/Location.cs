@@ -27,11 +27,9 @@ namespace WELSAVEX
 				countryCityHash.Add(country, new ArrayList());
 			}
 			string key = "|" + country + "||" + city + "|";
-			if(!dataHash.ContainsKey(key)){
-				((ArrayList)countryCityHash[country]).Add(city);
-				dataIndex.Add(key);
-			}
-			dataHash[key] = locationId;
+			((ArrayList)countryCityHash[country]).Add(city);
+			dataIndex.Add(key);
+			dataHash.Add(key, locationId);
 		}
 
 		/// <summary>
