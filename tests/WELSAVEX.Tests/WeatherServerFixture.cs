@@ -17,10 +17,7 @@ public class WeatherServerFixture : IDisposable
 		{
 			WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
 			UseShellExecute = false,
-			RedirectStandardOutput = true,
 		});
-		server.OutputDataReceived += (s, e) => { };
-		server.BeginOutputReadLine();
 		for (int i = 0; i < 100; i++)
 		{
 			try { new TcpClient("127.0.0.1", 8123).Close(); return; }
