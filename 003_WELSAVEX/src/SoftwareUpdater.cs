@@ -211,14 +211,16 @@ namespace WELSAVEX
 
         if (isUpdating) {
             MessageBox.Show(msgMsg0005);
+            return;
         }
 
         isUpdating = true;
         bool updateSuccess = false;
+        bool updateFailed = false;
 		string targetServer = updateUrl.Text + "/list.txt";
         string newID = "";
 		string updateTextFile = DownloadTextFile(targetServer);
-        if (updateTextFile!="") {
+        if (updateTextFile!=null && updateTextFile!="") {
 				    string[] fileList = updateTextFile.Split('\n');
 
                     if (fileList.Length>0) {
@@ -240,6 +242,7 @@ namespace WELSAVEX
         	                string targetPath  = GetUpdateTargetPath(targetFilename);
                             if (targetPath == null) {
                                 MessageBox.Show(msgFailedToUpdate);
+                                updateFailed = true;
                                 continue;
                             }
                     
@@ -248,6 +251,7 @@ namespace WELSAVEX
             	            updateSuccess = true;
                 	        } else {
 	                    		MessageBox.Show(msgFailedToUpdate);
+	                    		updateFailed = true;
 				            }
                 }
             } else {
@@ -260,7 +264,7 @@ namespace WELSAVEX
 
 }
 		
-        if (updateSuccess) {
+        if (updateSuccess && !updateFailed) {
         
         if (newID != "") {
               UpdateLog(newID);
@@ -278,7 +282,7 @@ namespace WELSAVEX
 		}
 
 
- } else {
+ } else if (updateTextFile!=null) {
             MessageBox.Show(msgMsg0001);
             }      
        SetStatus("Ready");
@@ -309,12 +313,13 @@ namespace WELSAVEX
 				return -1;
 			}
 		}
-		 
+		System.Net.HttpWebResponse res = null;
+		System.IO.FileStream fileStream = null;
 		try {
     	    System.Net.WebRequest req = System.Net.WebRequest.Create(filename);
-        	System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
+        	res = (System.Net.HttpWebResponse)req.GetResponse();
 			System.IO.BufferedStream bufStream = new System.IO.BufferedStream(res.GetResponseStream(), 2048);
-			System.IO.FileStream fileStream = new System.IO.FileStream(targetPath, System.IO.FileMode.CreateNew);
+			fileStream = new System.IO.FileStream(targetPath, System.IO.FileMode.CreateNew);
 			int bufferLength = 256;
 			Byte[] buf = new Byte[bufferLength];
 			int readLen = bufStream.Read(buf, 0, bufferLength);
@@ -332,6 +337,9 @@ namespace WELSAVEX
 			} catch(Exception e) {
 			string err = e.Message;
 			ShowDebug(msgMsg0004 +": " + filename);
+			if (res != null) { res.Close(); }
+			if (fileStream != null) { fileStream.Close(); System.IO.File.Delete(targetPath); }
+			fileSize = -1;
 		}
 		ShowDebug(msgFileSize + " [" + filename +"] = "+ fileSize);
 			return fileSize;
@@ -356,13 +364,14 @@ namespace WELSAVEX
 		}
 		
 		string result = "";
+		System.Net.HttpWebResponse res = null;
+		System.IO.FileStream fileStream = null;
 		try {
     	    System.Net.WebRequest req = System.Net.WebRequest.Create(filename);
-        	System.Net.HttpWebResponse res = (System.Net.HttpWebResponse)req.GetResponse();
+        	res = (System.Net.HttpWebResponse)req.GetResponse();
 			System.IO.Stream resStream = res.GetResponseStream();
 			System.IO.StreamReader sr = new System.IO.StreamReader(resStream, true);
 
-			System.IO.FileStream fileStream = null;
 			System.IO.BinaryWriter fileWriter = null;
 
 			if (hasSaveFile) {
@@ -398,6 +407,9 @@ namespace WELSAVEX
 		} catch (Exception e) {
 			string err = e.Message;
 			MessageBox.Show(msgMsg0004);
+			if (res != null) { res.Close(); }
+			if (fileStream != null) { fileStream.Close(); }
+			result = null;
 		}
 		ShowDebug(msgMsg0010 + " = \n" + result);
 

@@ -108,17 +108,18 @@ static class Launch
 		});
 	}
 
-	/// <summary>Closes the next modal message box from a timer of the message loop it runs.</summary>
-	public static void AnswerDialog(DialogResult answer)
+	/// <summary>Closes the next modal message boxes (one, or count) from a timer of the message loop it runs.</summary>
+	public static System.Windows.Forms.Timer AnswerDialog(DialogResult answer, int count = 1)
 	{
 		var timer = new System.Windows.Forms.Timer { Interval = 300 };
 		timer.Tick += (s, e) =>
 		{
 			Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-			if (box == null) return;
-			timer.Dispose();
+			if (box == null || box.DialogResult != DialogResult.None) return;
+			if (--count == 0) timer.Dispose();
 			box.DialogResult = answer;
 		};
 		timer.Start();
+		return timer;
 	}
 }

@@ -96,7 +96,7 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 	}
 
 	[Fact]
-	public void SoftwareUpdateDownloadsNewListOnce()
+	public void SoftwareUpdateDownloadsNewListOnceAndNotAListWithAFailedFile()
 	{
 		string dir = Launch.Folder("countryId", "IT", "locationId", "ITXX0001");
 		Directory.CreateDirectory(Path.Combine(server.Files, "update", "files"));
@@ -114,5 +114,14 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 			Assert.Equal("|U7|\n", File.ReadAllText(Path.Combine(dir, "updateLog.txt")));
 			File.Delete(downloaded);
 		}
+
+		// A list with a file the server lacks is reported as failed and not logged, so it is tried again.
+		File.WriteAllText(Path.Combine(server.Files, "update", "list.txt"), "U8\nnew.txt\tfiles/new.txt\ngone.txt\tfiles/gone.txt");
+		Launch.Start((launcher, window) =>
+		{
+			using (Launch.AnswerDialog(DialogResult.OK, 2))
+				Launch.Click(launcher, "btnSoftwareUpdate");
+		});
+		Assert.Equal("|U7|\n", File.ReadAllText(Path.Combine(dir, "updateLog.txt")));
 	}
 }
