@@ -118,8 +118,7 @@ namespace WELSAVEX
             if (!chk)
                 throw new Exception("[CollectionUtil - InJsList] Invalid jsList: " + jsList);
             
-            // A null list passes the check above and then throws here on IndexOf.
-            if (jsList.IndexOf("|"+testValue+"|") >= 0)
+            if (jsList != null && jsList.IndexOf("|"+testValue+"|") >= 0)
                 return true;
 
             return false;
@@ -525,7 +524,7 @@ namespace WELSAVEX
             foreach (DataColumn col in srcRow.Table.Columns)
             {
                 if (descRow.Table.Columns.Contains(col.ColumnName))
-                    descRow[col.ColumnName] = "" + srcRow[col.ColumnName];
+                    descRow[col.ColumnName] = srcRow[col.ColumnName];
             }
         }
 
@@ -582,9 +581,7 @@ namespace WELSAVEX
                         DataRow sortedRow = sortedDT.NewRow();
                         foreach (DataColumn dataCol in sortedDT.Columns)
                         {
-                            // Values are copied as text, so target columns that are not strings
-                            // must be able to take the string form back.
-                            sortedRow[dataCol.ColumnName] = "" + origionalRow[dataCol.ColumnName];
+                            sortedRow[dataCol.ColumnName] = origionalRow[dataCol.ColumnName];
                         }
                         sortedDT.Rows.Add(sortedRow);
                     }
@@ -597,7 +594,7 @@ namespace WELSAVEX
                         DataRow sortedRow = sortedDT.NewRow();
                         foreach (DataColumn dataCol in sortedDT.Columns)
                         {
-                            sortedRow[dataCol.ColumnName] = "" + origionalRow[dataCol.ColumnName];
+                            sortedRow[dataCol.ColumnName] = origionalRow[dataCol.ColumnName];
                         }
                         sortedDT.Rows.Add(sortedRow);
                     }

@@ -840,6 +840,7 @@ namespace WELSAVEX
         public string GetServerString(string url)
         {
             string InputLine = "";
+            HttpWebResponse httpWebRespob = null;
             try
             {
                 if (internetAccess.Equals("Y"))
@@ -848,7 +849,7 @@ namespace WELSAVEX
                     // requestTimeout comes from the config in milliseconds. The default 3000
                     // applies only until LoadConfig runs.
                     webreq.Timeout = requestTimeout;
-                    HttpWebResponse httpWebRespob = (HttpWebResponse)webreq.GetResponse();
+                    httpWebRespob = (HttpWebResponse)webreq.GetResponse();
                     Stream resStream = httpWebRespob.GetResponseStream();
                     StreamReader sReader = new StreamReader(resStream, true);
                     InputLine = sReader.ReadToEnd();
@@ -916,6 +917,7 @@ namespace WELSAVEX
             {
                 txtExceptionStr += " " + e1.ToString();
                 addMsg("GetServerString Exception :" + e1.ToString());
+                if (httpWebRespob != null) httpWebRespob.Close();
             } // end catch
 
             return InputLine;
@@ -1057,8 +1059,11 @@ namespace WELSAVEX
 									{
 										case "INTERVAL" :
                                             // The server gives the interval in seconds and the
-                                            // timer takes milliseconds, so 2 becomes 2000.
-                                            connectServerTimer.Interval =  int.Parse(itemDtls[j1+1]) * 1000 ; 
+                                            // timer takes milliseconds, so 2 becomes 2000. An
+                                            // interval of 0 leaves the timer as it is.
+                                            int interval = int.Parse(itemDtls[j1+1]) ;
+                                            if (interval > 0)
+                                                connectServerTimer.Interval =  interval * 1000 ; 
 											break ; 
 										case "LUNIT" :
 											msgBox.SetDegreeFormatTemp(itemDtls[j1+1]) ;
@@ -1120,8 +1125,12 @@ namespace WELSAVEX
                         }
                         // When the data file lingers through five ticks in a row while the device
                         // is connected, WeatherTray is restarted and the counter goes back to 0.
-                        // The counter only grows here and is reset only at that point.
-                        if (dataFileExists())
+                        // A tick without the file starts the count again.
+                        if (!dataFileExists())
+                        {
+                            checkDataFileCounter = 0;
+                        }
+                        else
                         {
                             checkDataFileCounter = checkDataFileCounter + 1;
                             Console.WriteLine("checkDataFileCounter = " + checkDataFileCounter + ", Time = " + DateTime.Now);
@@ -1531,6 +1540,7 @@ namespace WELSAVEX
 			
 			XmlDocument doc=new XmlDocument();
 			doc.Load(r);
+			r.Close();
 
 			XmlNodeList locationIds = doc.GetElementsByTagName("locationId");
 			if (locationIds[0].InnerText != "")
@@ -1565,8 +1575,7 @@ namespace WELSAVEX
 			}
 
 			XmlNodeList requestTimeoutLs = doc.GetElementsByTagName("requestTimeout");
-			// Parsed as Int16, so values above 32767 or below -32768 throw.
-			requestTimeout = Int16.Parse(requestTimeoutLs[0].InnerText);
+			requestTimeout = Int32.Parse(requestTimeoutLs[0].InnerText);
 
 			XmlNodeList newsMsgPkgLs = doc.GetElementsByTagName("newsMsgPkg");
 			newsMsgPkg = Int16.Parse(newsMsgPkgLs[0].InnerText);
@@ -1595,18 +1604,15 @@ namespace WELSAVEX
 
 			XmlNodeList connectintervalLs = doc.GetElementsByTagName("connectinterval");
 			connectServerInterval = Double.Parse(connectintervalLs[0].InnerText );
-			// The cast binds before the multiply, so the fraction is dropped first. A value of 2.5
-			// gives 2000 ms. A result of 0 would throw when assigned to Timer.Interval.
-			connectServerTimer.Interval = (int) connectServerInterval * 1000 ; 
+			// Seconds, fractions included: 2.5 gives 2500 ms.
+			connectServerTimer.Interval = (int) (connectServerInterval * 1000) ; 
 
 			XmlNodeList optionServerURLLs = doc.GetElementsByTagName("optionServerURL");
 			optionServerURL = optionServerURLLs[0].InnerText ; 
 
 			XmlNodeList deviceloopintervalLs = doc.GetElementsByTagName("deviceloopinterval");
 			deviceloopinterval = Double.Parse(deviceloopintervalLs[0].InnerText);
-			// Same truncation as above: the fractional seconds are lost before scaling.
-			loopMessageTimer.Interval =(int) deviceloopinterval * 1000 ; 
-			r.Close();
+			loopMessageTimer.Interval =(int) (deviceloopinterval * 1000) ; 
 
 			if (degreeFormat == "c")
 			{

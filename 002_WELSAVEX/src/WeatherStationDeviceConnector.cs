@@ -159,6 +159,7 @@ namespace WELSAVEX
 			string rtnString = "";
 			// The personal message always comes first, followed by three spaces, before any news.
 			rtnString += pMsgBox.getPersonalMessage()+"   ";
+			int maxLengthForNews = maxLengthForMessage - rtnString.Length - 3;
 			// Stops after at most NewsCount messages, so the looping news index cannot wrap round
 			// and add the same item twice.
 			while(newsCount > 0){
@@ -169,9 +170,10 @@ namespace WELSAVEX
 				newsCount--;
 
 				string c = nm.Content;
-				// Over-long news is cut to 457 characters plus "...", which is exactly 460.
-				if(c.Length > maxLengthForMessage){
-					c = c.Substring(0,maxLengthForMessage-3)+"...";
+				// Over-long news is cut and ends in "...", so that with its separator it fills a frame
+				// after the personal message.
+				if(c.Length > maxLengthForNews){
+					c = c.Substring(0,maxLengthForNews-3)+"...";
 				}
 				c += "   "; //add 3 spaces as separator
 				

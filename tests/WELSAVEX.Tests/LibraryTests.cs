@@ -75,6 +75,7 @@ public class LibraryTests
 		Assert.Equal("HI   HELLO NEWS   ", Text(frame));
 		Assert.Equal("HI   " + longNews.ToUpper() + "   ", Text(dev.GetCharArrayFromMessage(box)));
 		Assert.Equal("HI   ONE   TWO   ", Text(dev.GetCharArrayFromMessage(Box("one", "two"))));
+		Assert.Equal("HI   " + new string('Y', 449) + "...   ", Text(dev.GetCharArrayFromMessage(Box(new string('y', 470)))));
 	}
 
 	[Fact]
@@ -82,6 +83,24 @@ public class LibraryTests
 	{
 		Assert.Equal(new[] { "a,b", "c" }, CollectionUtilLight.JsListToArray("|a,b||c|"));
 		Assert.Throws<Exception>(() => CollectionUtilLight.JsListToArray("a||b"));
+	}
+
+	[Fact]
+	public void SortDataTableAndCopyDataRowKeepNullsAndDates()
+	{
+		var dt = new System.Data.DataTable();
+		dt.Columns.Add("name");
+		dt.Columns.Add("n", typeof(int));
+		dt.Columns.Add("d", typeof(DateTime));
+		var when = new DateTime(2020, 1, 2, 3, 4, 5, 678);
+		dt.Rows.Add("b", 2, when);
+		dt.Rows.Add("a", DBNull.Value, DBNull.Value);
+		System.Data.DataTable sorted = CollectionUtilLight.SortDataTable(dt, "name", SortMethod.String, SortDirection.Asc);
+		Assert.True(sorted.Rows[0].IsNull("n"));
+		Assert.Equal(when, sorted.Rows[1]["d"]);
+		System.Data.DataRow copy = dt.NewRow();
+		CollectionUtilLight.CopyDataRow(sorted.Rows[0], copy);
+		Assert.True(copy.IsNull("d"));
 	}
 
 	[Fact]

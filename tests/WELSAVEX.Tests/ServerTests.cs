@@ -31,6 +31,19 @@ public class ServerTests : IClassFixture<WeatherServerFixture>
 			Assert.Equal(60000, Launch.Get<Timer>(window, "connectServerTimer").Interval);
 			Assert.Equal("127.0.0.1:8123;127.0.0.1:1", Launch.Config("serverURL"));
 		});
+
+		// A server answering the documented ADMIN line, whose entries put an INTERVAL of 0, with a one-minute timeout.
+		Directory.CreateDirectory(Path.Combine(server.Files, "admin"));
+		File.WriteAllText(Path.Combine(server.Files, "admin", "GetMessageServer.aspx"),
+			"|ADMIN||INTERVAL||2||WEATHER||INTERVAL||2||MESSAGE||INTERVAL||0||LOG||0|\n|WEATHER0||DAY||0||LOW||1||HIGH||2||CODE||^sun^||TEMP||1|");
+		Launch.Folder("countryId", "IT", "locationId", "ITXX0002", "serverURL", "127.0.0.1:8123/admin", "requestTimeout", "60000");
+		Launch.Start((launcher, window) =>
+		{
+			var box = Launch.Get<WELSAVEXMessageBox>(window, "msgBox");
+			box.refreshMsgToLoopMsg(true);
+			Assert.Equal("2", box.GetWeather("WEATHER0").TemperatureHigh);
+			Assert.Equal(2000, Launch.Get<Timer>(window, "connectServerTimer").Interval);
+		});
 	}
 
 	[Fact]
