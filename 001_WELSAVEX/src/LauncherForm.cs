@@ -252,7 +252,7 @@ namespace WELSAVEX
 			}
 			WELSAVEXLangLabel tmpLabel;
 			tmpLabel=(WELSAVEXLangLabel)langText[pLabel];
-			if (tmpLabel.get(pLang).CompareTo("")<0)
+			if (tmpLabel.get(pLang).CompareTo("")<=0)
 			{
 				return false;
 			}
@@ -377,10 +377,9 @@ namespace WELSAVEX
 
 			//create a new XmlDocument
 			XmlDocument doc=new XmlDocument();
-			doc.Load(reader);
+			try { doc.Load(reader); } finally { reader.Close(); }
 			//return the matching nodes
 			XmlNodeList nodeList=doc.GetElementsByTagName("language");
-			reader.Close();
 			return nodeList[0].InnerText;
 		}
 
@@ -419,6 +418,7 @@ namespace WELSAVEX
 			int fileUpdated=0;
 			string fileErrorList="";
 			string updatePath = Application.StartupPath + @"\Updates";
+			Directory.CreateDirectory(updatePath);
 			string[] fileEntries = Directory.GetFiles(updatePath);
 			for (int i=0;i<fileEntries.Length;i++) {
 				FileInfo fileInfo=new FileInfo(fileEntries[i]);
@@ -553,12 +553,6 @@ namespace WELSAVEX
 			LoadFormLabel();
 			LoadConfig();
 
-			string[] regList = registryNameList.Split(",".ToCharArray());
-			for(int i=0; i< regList.Length; i++)
-			{
-				CreateRegistry(regList[i].Trim());
-			}
-			resetRegistryStart();
 			this.notifyIcon1.Text = appDesc;
 			if(isDebug=="Y") {
 				WindowState=FormWindowState.Normal;
@@ -567,13 +561,19 @@ namespace WELSAVEX
 			{
 				WindowState=FormWindowState.Minimized;
 			}
-			ProcessUpdate();
 			Process[] procTrney=Process.GetProcessesByName("WELSAVEXLauncher");
 			if (procTrney.Length>1) {
 				MessageBox.Show(msg0006);
 				Application.Exit();
 			}
 			else {
+				string[] regList = registryNameList.Split(",".ToCharArray());
+				for(int i=0; i< regList.Length; i++)
+				{
+					CreateRegistry(regList[i].Trim());
+				}
+				resetRegistryStart();
+				ProcessUpdate();
 				//check other process avaliable
 				if (launchProcessNameList.Trim()!="") {
 					string[] cProcessNames=cleanupProcessNameList.Split(",".ToCharArray());
@@ -592,7 +592,9 @@ namespace WELSAVEX
 							Process p=Process.Start(execPath);
 							p.EnableRaisingEvents=true;
 							launchedProcesses.Add(p);
-						}catch{}
+						}catch(Exception ex){
+							AddMessage(lProcessName + ": " + ex.Message);
+						}
 					}
 				}
 				welsavexForm=new WELSAVEXConnectForm();
@@ -621,8 +623,8 @@ namespace WELSAVEX
 				}
 				else 
 				{
-					pos=i;
-					break;
+					launchedProcesses.RemoveAt(i);
+					i--;
 				}
 			}
 			if (pos>=0) {

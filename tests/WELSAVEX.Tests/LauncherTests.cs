@@ -11,7 +11,8 @@ public class LauncherTests
 	[Fact]
 	public void StartLoadsLabelsAndOpensWeatherWindowAskingForLocation()
 	{
-		Launch.Folder();
+		string dir = Launch.Folder();
+		Directory.Delete(Path.Combine(dir, "Updates"));
 		Launch.AnswerDialog(DialogResult.OK);
 		Launch.Start((launcher, window) =>
 		{
