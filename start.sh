@@ -7,7 +7,7 @@ dotnet build WELSAVEX.slnx -v q -nologo
 mkdir -p stubs/WeatherServer/files
 mono stubs/WeatherServer/bin/Debug/net48/WeatherServer.exe 8123 stubs/WeatherServer/files &
 trap 'kill $!' EXIT
-cd 001_WELSAVEX/bin/Debug/net48
+cd WELSAVEXLauncher/bin/Debug/net48
 # A copy of the runtime named after the launcher, so that other processes see the launcher by its name
 # (its check for one already running counts processes by name); copied once, as a running one can't be overwritten.
 [ -e WELSAVEXLauncher ] || cp "$(readlink -f "$(command -v mono)")" WELSAVEXLauncher
