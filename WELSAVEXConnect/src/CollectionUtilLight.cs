@@ -204,8 +204,7 @@ namespace WELSAVEX
             // early here.
             if (aList == "||")
             {
-                string[] jj3 = {""};
-                return jj3;
+                return new string[] {""};
             }
 
             if (!IsJsList(aList))

@@ -37,9 +37,7 @@ namespace WELSAVEX
 			String msgStr = "";
 			for (int i=0; i < dataIndex.Count; i++)
 				msgStr = msgStr + " " + dataIndex[i] + "=" + dataHash[dataIndex[i]];
-			
-			// msgStr is never null at this point, so this leaves it unchanged.
-			msgStr = msgStr ?? "";
+
 			return msgStr;
 
 		}

@@ -132,7 +132,7 @@ namespace WELSAVEX
 				return null;
 			}
 			// newsIndexCache and newsHashCache hold the same keys, so this lookup finds the item.
-			WELSAVEXNewsMessage rtn = (WELSAVEXNewsMessage)GetNewsMessage(""+newsIndexCache[currentIndex]);
+			WELSAVEXNewsMessage rtn = GetNewsMessage(""+newsIndexCache[currentIndex]);
 			nextIdx();
 			return rtn;
 		}
@@ -194,16 +194,7 @@ namespace WELSAVEX
 			// Clears the temporary data, so the next round starts empty.
 			ClearTempCache();
 		}
-		
-		
-		
-		
-		
-		
-		
-		
-		
-		
+
 		public string GetMessageListing(){
 			string rtnStr = "";
 			for (int i = 0; i < newsIndexCache.Count; i++){

@@ -36,10 +36,6 @@ namespace WELSAVEX
 			this.outputFilePath = outputFilePath;
 		}
 
-
-
-
-
 		/// <summary>
 		/// Builds the fixed 512-slot frame. Slots 0-12 hold flags, 13-41 the five forecast days, 42
 		/// a marker, 43-44 the text length and 45 onward the upper-case text. Each slot holds one
@@ -84,7 +80,7 @@ namespace WELSAVEX
 			sendChars[12] = byteToChar(sBit); 
 
 			//[13-41]
-			//for each weather, already amended
+			//for each weather
 			for(int i = 0; i < 5; i++){
 				// A missing day is skipped, so its slots stay zero rather than holding stale
 				// values.
@@ -95,7 +91,6 @@ namespace WELSAVEX
 				if(i == 0){
 					//weather pattern
 					sendChars[13] = byteToChar(getWeatherPattern(wm.DisplayCode));
-					string sHex = Convert.ToString(12, 2); 
 
 					//low
 					sendChars[14] = byteToChar(getNumberPattern(wm.TemperatureLow, 8)); 
@@ -189,7 +184,7 @@ namespace WELSAVEX
 			rtnString = rtnString.ToUpper();
 			if (rtnString != "") {
 				for (int j = 0; j < rtnString.Length; j++) {
-					sendChars[j + 45] = System.Convert.ToChar(rtnString[j]); //beginning at 45
+					sendChars[j + 45] = rtnString[j]; //beginning at 45
 					int ch = sendChars[j + 45];
 					// Convert.ToByte throws above 255 when the file is written, so such characters
 					// become spaces here.
@@ -205,11 +200,11 @@ namespace WELSAVEX
 			
 			// Length includes the terminating zero. For 99 characters: 100 is "0000000001100100";
 			// slot 43 gets the last 8 bits (100) and slot 44 the first 8 (0).
-			string sLenHex = getNumberPattern(System.Convert.ToString(rtnString.Length+1, 10), 16);
-			string sHi = sLenHex.Substring(8,8); 
-			string sLo = sLenHex.Substring(0,8);
-			sendChars[43] = byteToChar(sHi);
-			sendChars[44] = byteToChar(sLo);
+			string sLenBit = getNumberPattern(System.Convert.ToString(rtnString.Length+1, 10), 16);
+			string sLo = sLenBit.Substring(8,8); 
+			string sHi = sLenBit.Substring(0,8);
+			sendChars[43] = byteToChar(sLo);
+			sendChars[44] = byteToChar(sHi);
 			
 			
 			return sendChars;
@@ -240,59 +235,59 @@ namespace WELSAVEX
 		/// "^sun^" and "^cloud^" counts as sun.
 		/// </summary>
 		public string getWeatherPattern(string pValue){
-			string sHex = "";
+			string sBit = "";
 			
 			if(pValue.IndexOf("^sun^") >= 0){
-				sHex = "000";
+				sBit = "000";
 			}else{
 				if(pValue.IndexOf("^sun_cloud^") >= 0){
-					sHex = "010";
+					sBit = "010";
 				}else{
 					if(pValue.IndexOf("^cloud^") >= 0){
-						sHex = "001";
+						sBit = "001";
 					}else{ //sun and cloud
-						sHex = "011";
+						sBit = "011";
 					}
 				}
 			}
 			
 			//rain
 			if(pValue.IndexOf("^1_rain^") >= 0){
-				sHex = "01" + sHex;
+				sBit = "01" + sBit;
 			}else{
 				if(pValue.IndexOf("^2_rain^") >= 0){
-					sHex = "10" + sHex;
+					sBit = "10" + sBit;
 				}else{
 					if(pValue.IndexOf("^3_rain^") >= 0){
-						sHex = "11" + sHex;
+						sBit = "11" + sBit;
 					}else{
-						sHex = "00" + sHex;
+						sBit = "00" + sBit;
 					}
 				}
 			}
 			
 			//snow
 			if(pValue.IndexOf("^snow^") >= 0){
-				sHex = "1" + sHex;
+				sBit = "1" + sBit;
 			}else{
-				sHex = "0" + sHex;
+				sBit = "0" + sBit;
 			}
 			
 			//wind
 			if(pValue.IndexOf("^wind^") >= 0){
-				sHex = "1" + sHex;
+				sBit = "1" + sBit;
 			}else{
-				sHex = "0" + sHex;
+				sBit = "0" + sBit;
 			}
 			
 			//thunder
 			if(pValue.IndexOf("^lighting^") >= 0){
-				sHex = "1" + sHex;
+				sBit = "1" + sBit;
 			}else{
-				sHex = "0" + sHex;
+				sBit = "0" + sBit;
 			}
 			
-			return sHex;
+			return sBit;
 		}
 
 		public string getNumberSign(string pValue){
@@ -327,16 +322,12 @@ namespace WELSAVEX
 			int len = pStr.Length;
 
 			for(int i = 0; i < pStr.Length; i++){ 
-				bitUse = ((int)System.Math.Pow(2, len-i-1)) * (int)Int32.Parse(""+pStr[i]); 
+				bitUse = ((int)System.Math.Pow(2, len-i-1)) * Int32.Parse(""+pStr[i]); 
 				total |= bitUse;
 			} 
 
 			return (char)total;
 		}
 	}
-	
-
-
-	
 
 }
