@@ -840,7 +840,7 @@ namespace WELSAVEX
         public string GetServerString(string url)
         {
             string InputLine = "";
-            HttpWebResponse httpWebRespob = null;
+            HttpWebResponse webResponse = null;
             try
             {
                 if (internetAccess.Equals("Y"))
@@ -849,17 +849,17 @@ namespace WELSAVEX
                     // requestTimeout comes from the config in milliseconds. The default 3000
                     // applies only until LoadConfig runs.
                     webreq.Timeout = requestTimeout;
-                    httpWebRespob = (HttpWebResponse)webreq.GetResponse();
-                    Stream resStream = httpWebRespob.GetResponseStream();
+                    webResponse = (HttpWebResponse)webreq.GetResponse();
+                    Stream resStream = webResponse.GetResponseStream();
                     StreamReader sReader = new StreamReader(resStream, true);
                     InputLine = sReader.ReadToEnd();
 
                     sReader.Close();
                     resStream.Close();
-                    httpWebRespob.Close();
+                    webResponse.Close();
                     webreq.Abort();
                     webreq = null;
-                    httpWebRespob = null;
+                    webResponse = null;
                     resStream = null;
                     sReader = null;
                 }
@@ -917,7 +917,7 @@ namespace WELSAVEX
             {
                 txtExceptionStr += " " + e1.ToString();
                 addMsg("GetServerString Exception :" + e1.ToString());
-                if (httpWebRespob != null) httpWebRespob.Close();
+                if (webResponse != null) webResponse.Close();
             } // end catch
 
             return InputLine;
@@ -942,8 +942,6 @@ namespace WELSAVEX
 				connectTotal ++ ; 
 				SetStatus(msgConnecttoInternet) ; 
 				int idx = 0 ; 
-				string responseUrl = "" ;
-				string message2 = responseUrl ;
 				Cursor.Current = Cursors.WaitCursor;
 				string locData = "" ; 
 				if (pWeatherFlag)
@@ -968,24 +966,24 @@ namespace WELSAVEX
 					{
 						currentServerURL = GetNextServerURL() ; 
 					}
-					string responseString = "http://" + currentServerURL + "/GetMessageServer.aspx?" + "LDATA=" + locData + "&LCODE=" + locationID + "&LUNIT=" + degreeFormat + "&NEWSMSGPKG=" + newsMsgPkg + "&IDXMSGPKG=" + idxMsgPkg + "&ranNum=" + DateTime.Now ; 
+					string requestURL = "http://" + currentServerURL + "/GetMessageServer.aspx?" + "LDATA=" + locData + "&LCODE=" + locationID + "&LUNIT=" + degreeFormat + "&NEWSMSGPKG=" + newsMsgPkg + "&IDXMSGPKG=" + idxMsgPkg + "&ranNum=" + DateTime.Now ; 
 					if (pIndexFlag)
 					{
 						if (selectedIndexList != "")
 						{
 							// Index names have "&" removed and spaces turned into "_", so "|Option
 							// 1|" is sent as "|Option_1|".
-							responseString += "&indexList=" + selectedIndexList.Replace("&","").Replace(" ","_");
+							requestURL += "&indexList=" + selectedIndexList.Replace("&","").Replace(" ","_");
 						}
 					}
 					if (HasMessage())
 					{
 						if (newsId != "")
 						{
-							responseString += "&newsid=" + newsId ;
+							requestURL += "&newsid=" + newsId ;
 						}
 					}
-					ret = WELSAVEXUpdate(responseString) ; 
+					ret = WELSAVEXUpdate(requestURL) ; 
 					if (!ret)
 					{
 						currentServerURL = "" ; 
@@ -1381,8 +1379,8 @@ namespace WELSAVEX
 
         private Boolean dataFileExists()
         {
-            String musicDataFile = Application.StartupPath + "\\Weather.bin" ;
-            return File.Exists(musicDataFile);
+            String dataFile = Application.StartupPath + "\\Weather.bin" ;
+            return File.Exists(dataFile);
         }
 
 		/// <summary>
@@ -1568,10 +1566,10 @@ namespace WELSAVEX
 			
 			XmlNodeList serverURLs = doc.GetElementsByTagName("serverURL");
 			// Server entries are separated by ";". An empty tag still yields one empty entry.
-			string[] s2 = serverURLs[0].InnerText.Split(';');
-			for (int i2 =0 ; i2 < s2.Length ; i2++)
+			string[] serverURLEntries = serverURLs[0].InnerText.Split(';');
+			for (int i2 =0 ; i2 < serverURLEntries.Length ; i2++)
 			{
-				allServerURL.Add(s2[i2]);
+				allServerURL.Add(serverURLEntries[i2]);
 			}
 
 			XmlNodeList requestTimeoutLs = doc.GetElementsByTagName("requestTimeout");
@@ -1588,8 +1586,8 @@ namespace WELSAVEX
 			ArrayList langList = ((SoftwareUpdaterI)parentForm).getLanguageList();
 			for (int i2 = 0 ; i2 < langList.Count ; i2++)
 			{
-				allLangSelect.Add((string)langList[i2]);
-				selLanguage.Items.Add((string)langList[i2]);
+				allLangSelect.Add(langList[i2]);
+				selLanguage.Items.Add(langList[i2]);
 				if (systemLanguage == (string)langList[i2])
 				{
 					selLanguage.SelectedIndex = i2 ; 
@@ -1643,10 +1641,10 @@ namespace WELSAVEX
 				isDebug = lvisDebug[0].InnerText ; 
 			}
 
-			XmlNodeList livinternetAccess = doc.GetElementsByTagName("internetAccess");
-			if (livinternetAccess.Count > 0)
+			XmlNodeList lvinternetAccess = doc.GetElementsByTagName("internetAccess");
+			if (lvinternetAccess.Count > 0)
 			{
-				internetAccess = livinternetAccess[0].InnerText ; 
+				internetAccess = lvinternetAccess[0].InnerText ; 
 			}
 
 			XmlNodeList lvPerMsgXmlNodeList = doc.GetElementsByTagName("personalmessage");
@@ -1657,11 +1655,11 @@ namespace WELSAVEX
 
 		private void selLanguage_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			addMsg("selLanguage=" + (string)selLanguage.SelectedItem) ; 
-			string tempStr = (string)selLanguage.SelectedItem;
-			if (systemLanguage != tempStr )
+			addMsg("selLanguage=" + selLanguage.SelectedItem) ; 
+			string selectedLanguage = (string)selLanguage.SelectedItem;
+			if (systemLanguage != selectedLanguage )
 			{
-				systemLanguage =tempStr ;
+				systemLanguage =selectedLanguage ;
 				WriteConfig("language", systemLanguage);
 				LoadFormLabel() ; 
 				((WELSAVEXConnectI)parentForm).LoadFormLabel();
@@ -1777,12 +1775,12 @@ namespace WELSAVEX
 					int cboSelectCountryIndex = -1 ; 
 					int cboSelectNewsIndex = -1 ; 
 					changeLocationGroupBox.Visible = true ;
-					string optionString1a = "http://" + optionServerURL + "/getOptionString.aspx?optionId=COUNTRY_LIST&ranNum=" + DateTime.Now ; 
+					string countryListURL = "http://" + optionServerURL + "/getOptionString.aspx?optionId=COUNTRY_LIST&ranNum=" + DateTime.Now ; 
 					if (internetAccess.Equals("N"))
 					{
-						optionString1a = "selectCountryURL" ; 
+						countryListURL = "selectCountryURL" ; 
 					}
-					selectCountryJsList = GetServerString(optionString1a);
+					selectCountryJsList = GetServerString(countryListURL);
 					if (selectCountryJsList != "")
 					{
 						selectCountryPairedJsList = selectCountryJsList.Split('\n');
@@ -1811,12 +1809,12 @@ namespace WELSAVEX
 						SetStatus(msgChangeCannotBeDone);
 					}
 
-					string optionString1a1 = "http://" + optionServerURL + "/getOptionString.aspx?optionId=NEWS_LIST&ranNum=" + DateTime.Now ; 
+					string newsListURL = "http://" + optionServerURL + "/getOptionString.aspx?optionId=NEWS_LIST&ranNum=" + DateTime.Now ; 
 					if (internetAccess.Equals("N"))
 					{
-						optionString1a1 = "selectNewsURL" ; 
+						newsListURL = "selectNewsURL" ; 
 					}
-					selectNewsJsList = GetServerString(optionString1a1);
+					selectNewsJsList = GetServerString(newsListURL);
 					if (selectNewsJsList != "")
 					{
 						selectNewsPairedJsList = selectNewsJsList.Split('\n');
@@ -1854,12 +1852,12 @@ namespace WELSAVEX
 				case "SELECT_INDEX" :
 					btnUpdate.Enabled = false;
 					interfaceBusy = true ; 
-					string optionString1 = "http://" + optionServerURL + "/getOptionString.aspx?optionId=INDEX_LIST&ranNum=" + DateTime.Now ; 
+					string indexListURL = "http://" + optionServerURL + "/getOptionString.aspx?optionId=INDEX_LIST&ranNum=" + DateTime.Now ; 
 					if (internetAccess.Equals("N"))
 					{
-						optionString1 = "selectIndexURL" ; 
+						indexListURL = "selectIndexURL" ; 
 					}
-					serverIndexJsList = GetServerString(optionString1);
+					serverIndexJsList = GetServerString(indexListURL);
 					if (serverIndexJsList != "")
 					{
 						tempServerIndexList = CollectionUtilLight.JsListToArray(serverIndexJsList) ;
@@ -1904,12 +1902,12 @@ namespace WELSAVEX
 			if (selectedCountryId != "")
 			{
 				int cboSelectLocationIndex = -1 ; 
-				string optionString1 = "http://" + optionServerURL + "/getOptionString.aspx?optionId=CITY_LIST&countryId=" + selectedCountryId + "&ranNum=" + DateTime.Now;
+				string cityListURL = "http://" + optionServerURL + "/getOptionString.aspx?optionId=CITY_LIST&countryId=" + selectedCountryId + "&ranNum=" + DateTime.Now;
 				if (internetAccess.Equals("N"))
 				{
-					optionString1 = "selectLocationURL" ; 
+					cityListURL = "selectLocationURL" ; 
 				}
-				string selectLocationJsList = GetServerString(optionString1);
+				string selectLocationJsList = GetServerString(cityListURL);
 				if (selectLocationJsList != "")
 				{
 					string[] selectLocationPairedJsList = selectLocationJsList.Split('\n');
@@ -2203,9 +2201,9 @@ namespace WELSAVEX
             int MF_DISABLED = 0x00000002;
             int MF_BYPOSITION = 0x400;
 
-            IntPtr systemMenu = (IntPtr)GetSystemMenu(window.ToInt32(), 0);
-            int menuItemCount = GetMenuItemCount(systemMenu.ToInt32());
-            RemoveMenu(systemMenu.ToInt32(), menuItemCount - 1, MF_DISABLED | MF_BYPOSITION);
+            int systemMenu = GetSystemMenu(window.ToInt32(), 0);
+            int menuItemCount = GetMenuItemCount(systemMenu);
+            RemoveMenu(systemMenu, menuItemCount - 1, MF_DISABLED | MF_BYPOSITION);
 
             DrawMenuBar(window.ToInt32());
         }
