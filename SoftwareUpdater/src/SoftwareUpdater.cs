@@ -334,8 +334,7 @@ namespace WELSAVEX
 			res.Close();
 			bufStream.Close();
 			fileStream.Close();
-			} catch(Exception e) {
-			string err = e.Message;
+			} catch {
 			ShowDebug(msgMsg0004 +": " + filename);
 			if (res != null) { res.Close(); }
 			if (fileStream != null) { fileStream.Close(); System.IO.File.Delete(targetPath); }
@@ -387,8 +386,7 @@ namespace WELSAVEX
 					fileWriter.Write(buf, 0, readLen);
 				}
 
-				String got = new string(buf, 0, readLen);
-        	    result +=  got; 
+				result += new string(buf, 0, readLen);
 				readLen = sr.Read(buf, 0, bufferLength);
 			}
 			
@@ -404,8 +402,7 @@ namespace WELSAVEX
 				
 			}
 
-		} catch (Exception e) {
-			string err = e.Message;
+		} catch {
 			MessageBox.Show(msgMsg0004);
 			if (res != null) { res.Close(); }
 			if (fileStream != null) { fileStream.Close(); }

@@ -445,7 +445,7 @@ namespace WELSAVEX
 			}
 			string msg="";
 			if (fileErrorList!="") {
-				msg=msg0008.Replace("$1",fileUpdated + "").Replace("$2",fileErrorList+"");
+				msg=msg0008.Replace("$1",fileUpdated + "").Replace("$2",fileErrorList);
 			}
 			else
 			{
@@ -561,8 +561,8 @@ namespace WELSAVEX
 			{
 				WindowState=FormWindowState.Minimized;
 			}
-			Process[] procTrney=Process.GetProcessesByName("WELSAVEXLauncher");
-			if (procTrney.Length>1) {
+			Process[] launcherProcesses=Process.GetProcessesByName("WELSAVEXLauncher");
+			if (launcherProcesses.Length>1) {
 				MessageBox.Show(msg0006);
 				Application.Exit();
 			}
