@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Runtime.InteropServices;
 using System.Net;
-using System.Globalization;
 using System.IO;
 using System.Xml;
 namespace WELSAVEX
@@ -1203,18 +1202,15 @@ namespace WELSAVEX
                 }
                 else
                 {
-                    CultureInfo enUS = new CultureInfo("en-US", true);
                     bool timeStampExpired = false;
                     string timeStamp = GetRegistry("TimeStamp");
                     if (timeStamp != "")
                     {
-                        string tsString = timeStamp;
-
                         // Rebuilds the registry stamp as "yyyy/MM/dd" followed by the nine
                         // characters starting at offset 8, so DateTime.Parse can read it. The
                         // stamp needs at least 17 characters; a shorter one throws, and the outer
                         // catch swallows it.
-                        string ts = tsString.Substring(0, 4) + "/" + tsString.Substring(4, 2) + "/" + tsString.Substring(6, 2) + tsString.Substring(8, 9);
+                        string ts = timeStamp.Substring(0, 4) + "/" + timeStamp.Substring(4, 2) + "/" + timeStamp.Substring(6, 2) + timeStamp.Substring(8, 9);
 
                         System.DateTime lTS = System.DateTime.Parse(ts);
 
